@@ -59,7 +59,7 @@ public class DrawAchieve_Tex : MonoBehaviour {
 	void Update () {
 		if (!MenuControl.ChangeMenuAniisFinished || MenuControl.PopUpMenuisShow) return;
 		if (Input.GetKeyDown(KeyCode.Escape)) {
-			MenuSoundController.PlaySound(MenuSoundController.BACK);
+			MenuSoundController.PlaySound(MenuSoundController.SOUND_BACK);
 			MenuControl.changeMenuState(MenuControl.MenuMode.MODE_MAIN ,2,2);
 			return;
 		}
@@ -87,7 +87,7 @@ public class DrawAchieve_Tex : MonoBehaviour {
 			}
 		} else if (InputController.getTouchUp(0)) {
 			if (BackButton.HitTest(InputController.position)) {
-				MenuSoundController.PlaySound(MenuSoundController.BACK);
+				MenuSoundController.PlaySound(MenuSoundController.SOUND_BACK);
 				MenuControl.changeMenuState(MenuControl.MenuMode.MODE_MAIN ,2,2);
 				return;
 			}

@@ -42,7 +42,7 @@ public class DrawLevelMenu_Tex : MonoBehaviour {
 	void Update () {
 		if (!MenuControl.ChangeMenuAniisFinished || MenuControl.PopUpMenuisShow) return;
 		if (Input.GetKeyDown(KeyCode.Escape)) {
-			MenuSoundController.PlaySound(MenuSoundController.BACK);
+			MenuSoundController.PlaySound(MenuSoundController.SOUND_BACK);
 			MenuControl.changeMenuState(MenuControl.MenuMode.MODE_MAIN ,2,2);
 			return;
 		}
@@ -74,16 +74,16 @@ public class DrawLevelMenu_Tex : MonoBehaviour {
 				for (int i=0;i<MenuControl.LevelMax;i++) {
 					if (LevelMark[i].guiTexture.HitTest(InputController.position)) {
 						if (PlayerData.PlayerStageNum/MenuControl.StageMax < MenuControl.LevelNow) {
-							MenuSoundController.PlaySound(MenuSoundController.CANT_ENTER);
+							MenuSoundController.PlaySound(MenuSoundController.SOUND_CANTSELECT);
 							return;
 						}
 						MenuControl.changeMenuState(MenuControl.MenuMode.MODE_STAGE ,2,2);
-						MenuSoundController.PlaySound(MenuSoundController.ENTER);
+						MenuSoundController.PlaySound(MenuSoundController.SOUND_ENTER);
 						return;
 					}
 				}
 				if (BackButton.HitTest(InputController.position)) {
-					MenuSoundController.PlaySound(MenuSoundController.BACK);
+					MenuSoundController.PlaySound(MenuSoundController.SOUND_BACK);
 					MenuControl.changeMenuState(MenuControl.MenuMode.MODE_MAIN ,2,2);
 				}
 			} else {

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class AchievementController : MonoBehaviour {
+	public const int AchievementMax = 29;
+}

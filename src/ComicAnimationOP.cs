@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// A comic that shows its pages in turn, PageTime seconds each. The opening comic then hides and goes
+/// on to the tutorial; an ending stays on its last page.
+/// </summary>
+public class ComicAnimationOP : MonoBehaviour {
+	public GameObject[] Pages;
+	public float PageTime = 2;
+	protected virtual bool Ending {
+		get { return false; }
+	}
+
+	public void StartAni() {
+		StopAllCoroutines();
+		StartCoroutine(PlayPages());
+	}
+
+	IEnumerator PlayPages() {
+		foreach (GameObject page in Pages) {
+			page.active = false;
+		}
+		for (int i=0; i<Pages.Length; i++) {
+			if (i > 0) Pages[i-1].active = false;
+			Pages[i].active = true;
+			yield return new WaitForSeconds(PageTime);
+		}
+		if (Ending) yield break;
+		gameObject.SetActiveRecursively(false);
+		WinLoseControl.setTutorial();
+	}
+}

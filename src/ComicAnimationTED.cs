@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The true ending comic: pages in turn, staying on the last.
+/// </summary>
+public class ComicAnimationTED : ComicAnimationED {
+}
