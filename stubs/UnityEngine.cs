@@ -448,8 +448,7 @@ public static class Host {
 
 	static void Kill(Object o) {
 		o.destroyed = true;
-		GameObject gameObject = o as GameObject;
-		if (gameObject != null) {
+		if (o is GameObject gameObject) {
 			objects.Remove(gameObject);
 			foreach (Component component in gameObject.components) component.destroyed = true;
 			foreach (Transform child in gameObject.transform) Kill(child.gameObject);
