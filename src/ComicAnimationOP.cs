@@ -18,12 +18,10 @@ public class ComicAnimationOP : MonoBehaviour {
 	}
 
 	IEnumerator PlayPages() {
-		foreach (GameObject page in Pages) {
-			page.active = false;
-		}
 		for (int i=0; i<Pages.Length; i++) {
-			if (i > 0) Pages[i-1].active = false;
-			Pages[i].active = true;
+			for (int j=0; j<Pages.Length; j++) {
+				Pages[j].active = i == j;
+			}
 			yield return new WaitForSeconds(PageTime);
 		}
 		if (Ending) yield break;

@@ -329,14 +329,12 @@ public class GUIText : Behaviour {
 }
 
 public class AudioSource : Behaviour {
-	public bool isPlaying;
 	/// <summary>Prints a line naming this object, so the sound can be heard in the console.</summary>
 	public void Play() {
-		if (!enabled) return;
-		isPlaying = true;
-		Console.WriteLine("Sound: " + name);
+		if (enabled) Console.WriteLine("Sound: " + name);
 	}
-	public void Stop() { isPlaying = false; }
+	/// <summary>A sound here is only its printed line, so nothing is left playing.</summary>
+	public void Stop() { }
 }
 
 public static class AudioListener {
@@ -354,6 +352,7 @@ public static class Social {
 /// <summary>
 /// Runs the frames that the engine would run: Start before a script's first Update, then Update for
 /// enabled scripts of active objects, then the coroutines that are due, then the destroyed objects go.
+/// As in the engine, a coroutine ends when its object is deactivated or destroyed.
 /// </summary>
 public static class Host {
 	internal class Routine {
