@@ -51,9 +51,17 @@ public class WinLoseControl : MonoBehaviour {
 	public ComicAnimationTED ted;
 	public LevelStartAnimation dur;
 	public GameObject LiteEnding;
+	/// <summary>
+	/// Resting places of the countdown plane, the achievement title and its child, which the
+	/// countdown and the win move for a while.
+	/// </summary>
+	private Vector3 GoPlaneRest, AchTitleRest, AchTitleChildRest;
 	void Start() {
 		WINLOSE = GameObject.Find("WINLOSE");
 		Font = ScoreFont.GetComponent<DrawScoreFont>();
+		GoPlaneRest = GoPlane.transform.localPosition;
+		AchTitleRest = AchTitle.transform.position;
+		AchTitleChildRest = AchTitle.transform.GetChild(0).localPosition;
 	}
 	/// <summary>
 	/// Suffix of the next tutorial page texture. setTutorialLocal sets it to 1, so pages load as
@@ -293,14 +301,16 @@ public class WinLoseControl : MonoBehaviour {
 		DisplayWin.SetActiveRecursively(true);
 		// Shifts the achievement title toward the screen centre by how far the screen height
 		// differs from the default. For example, with a default height of 480 and a screen height
-		// of 960 the factor is 1 - 0.5 = 0.5, and a title at y 0.9 moves by -0.2 to 0.7.
+		// of 960 the factor is 1 - 0.5 = 0.5, and a title at y 0.9 moves by -0.2 to 0.7. The shift
+		// starts from the title's resting place on every win.
+		AchTitle.transform.position = AchTitleRest;
 		float OPP = (0.5f-AchTitle.transform.position.y) * (1-(PlayerData.DefaultScreenSize.y/PlayerData.ScreenHeight));
 		float OPP2 = (0.5f-AchTitle.transform.position.x) * (1-(PlayerData.DefaultScreenSize.y/PlayerData.ScreenHeight));
 		AchTitle.transform.position = new Vector3(AchTitle.transform.position.x + OPP2,AchTitle.transform.position.y + OPP, AchTitle.transform.position.z);
 		// The child offset is scaled by default/actual height here and multiplied back by the
 		// inverse at the end of setWinLocal. If the coroutine is stopped in between, the offset
-		// stays scaled.
-		AchTitle.transform.GetChild(0).localPosition *= (PlayerData.DefaultScreenSize.y/PlayerData.ScreenHeight);
+		// stays scaled until the next win scales it from its resting offset again.
+		AchTitle.transform.GetChild(0).localPosition = AchTitleChildRest * (PlayerData.DefaultScreenSize.y/PlayerData.ScreenHeight);
 		if (!StateControl.isPerfect()) {
 			DisplayWinPerfect.active = false;
 		} else {
@@ -531,11 +541,13 @@ public class WinLoseControl : MonoBehaviour {
 	}
 	/// <summary>
 	/// Stops every coroutine on this component, including the tally, countdown and stage-clear
-	/// show, and hides every overlay. It also restores the gray overlay to black at 60 % alpha.
+	/// show, and hides every overlay. It also restores the gray overlay to black at 60 % alpha, and
+	/// puts back the countdown plane that a stopped countdown had moved.
 	/// </summary>
 	public void ResetStateLocal() {
 	
 		StopAllCoroutines();
+		GoPlane.transform.localPosition = GoPlaneRest;
 		isShowPause = false;
 		AudioListener.volume = 1;
 		Font.CleanFont();

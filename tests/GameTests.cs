@@ -24,6 +24,7 @@ public class GameTests {
 		for (int i = 0; i < Statics.Length; i++) Statics[i].SetValue(null, Initial[i]);
 		PlayerData.resetData();
 		AudioListener.volume = 1;
+		Screen.height = 480;
 		Console.SetOut(heard);
 	}
 
@@ -334,9 +335,14 @@ public class GameTests {
 		Scenes.Wait(4);
 		Assert.Null(Find("DisplayTutorial"));
 		Assert.NotNull(Find("DisplayStart"));
+		GameObject plane = Find("GoPlane");
+		Vector3 rest = plane.transform.position;
 		Scenes.Wait(3.5f);
 		Assert.Equal("CountDownTexture2", Shown("GoPlane"));
 		Assert.True(StateControl.isGamePause);
+		// A countdown stopped by a reset leaves the plane where it rests.
+		WinLoseControl.resetState();
+		Assert.Equal(rest, plane.transform.position);
 	}
 
 	[Fact]
@@ -377,11 +383,13 @@ public class GameTests {
 
 	[Fact]
 	public void AReachedAchievementIsShownOnce() {
+		Screen.height = 960;
 		StageRunning();
 		Achievement.CASE_LevelClearTime(50, 0);
 		WinLoseControl.setWin();
 		Scenes.Wait(1.5f);
-		Assert.Equal(Achievement.AchieveTitle[0], Find("AchTitle").GetComponent<GUIText>().text);
+		Transform title = Find("AchTitle").transform;
+		Assert.Equal(Achievement.AchieveTitle[0], title.GetComponent<GUIText>().text);
 		Assert.Equal("AchIconTex0", Shown("AchIcon"));
 		Scenes.Wait(5);
 		Assert.Null(Find("DisplayAch"));
@@ -390,6 +398,14 @@ public class GameTests {
 		Assert.Null(Find("DisplayAch"));
 		Achievement.LoadAchieve();
 		Assert.True(Achievement.AchieveEnable[0]);
+		// On a taller screen every win moves the title from its resting place by the same amount,
+		// also after a win stopped by a reset.
+		WinLoseControl.setWin();
+		Assert.Equal(0.65f, title.position.y, 4);
+		WinLoseControl.resetState();
+		WinLoseControl.setWin();
+		Assert.Equal(0.65f, title.position.y, 4);
+		Assert.Equal(-0.0025f, title.GetChild(0).localPosition.y, 5);
 	}
 
 	[Fact]
