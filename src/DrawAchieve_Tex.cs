@@ -38,11 +38,11 @@ public class DrawAchieve_Tex : MonoBehaviour {
 	/// <summary>
 	/// Each array holds AchievementLineMax+1 slots; index AchievementLineMax is the spare row.
 	/// </summary>
-	GUITexture[] AchieveActive = new GUITexture[5+1];
-	GUITexture[] AchieveDesActive = new GUITexture[5+1];
-	GUITexture[] AchieveIcon = new GUITexture[5+1];
-	GUIText[] AchieveTitle = new GUIText[5+1];
-	GUIText[] AchieveText = new GUIText[5+1];
+	GUITexture[] AchieveActive = new GUITexture[AchievementLineMax+1];
+	GUITexture[] AchieveDesActive = new GUITexture[AchievementLineMax+1];
+	GUITexture[] AchieveIcon = new GUITexture[AchievementLineMax+1];
+	GUIText[] AchieveTitle = new GUIText[AchievementLineMax+1];
+	GUIText[] AchieveText = new GUIText[AchievementLineMax+1];
 
 	/// <summary>
 	/// Maps list position to achievement index, so the display order differs from the stored order;

@@ -11,7 +11,7 @@ public class MenuSoundController : MonoBehaviour {
 
     public static MenuSoundController controller;
 
-    public GameObject[] sounds = new GameObject[5];
+    public GameObject[] sounds = new GameObject[SOUND_MAX];
 
 
     // Use this for initialization

@@ -319,9 +319,9 @@ public class WinLoseControl : MonoBehaviour {
 		}
 		bool isfirst = true;
 		Achievement.SaveAchieve();
-		// Achievement indices 0 to 28 are checked. AchIconTex and AchieveTitle must hold at least
-		// 29 entries.
-		for (int i = 0; i < 29; i++) {
+		// Every achievement index is checked, so AchIconTex and AchieveTitle must hold at least
+		// AchievementMax entries.
+		for (int i = 0; i < AchievementController.AchievementMax; i++) {
 			if (Achievement.CheckAchievement((Achievement.ACH)i)) {
 				// The one-second wait happens only before the first achievement unlocked on this
 				// win, not before later ones.
@@ -366,7 +366,7 @@ public class WinLoseControl : MonoBehaviour {
 			iTween.FadeFrom(l.gameObject,0,0.5f);
 		}
 		Achievement.SaveAchieve();
-		for (int i = 0; i < 29; i++) {
+		for (int i = 0; i < AchievementController.AchievementMax; i++) {
 			if (Achievement.CheckAchievement((Achievement.ACH)i)) {
 				DisplayAch.active = true;
 				DisplayAch.renderer.material.color = new Color(0,0,0,0.7f);
