@@ -83,8 +83,7 @@ public class Ranking : MonoBehaviour {
 	
 	public static int GetSingleStageRank(string stagenum)
 	{
-		int score = PlayerPrefs.GetInt(StageSingleDataName+stagenum);
-		return score;
+		return PlayerPrefs.GetInt(StageSingleDataName+stagenum);
 	}
 
     private static int LevelSize = 10;

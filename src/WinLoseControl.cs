@@ -518,7 +518,7 @@ public class WinLoseControl : MonoBehaviour {
 		ScoreNewRecord.transform.localScale = Vector3.one*0.8f;
 		// A new record means TotalScore is greater than BestScorePre; a score that only equals the
 		// old best does not count.
-		ScoreNewRecord.active = BestScorePre < StateControl.TotalScore?true:false;
+		ScoreNewRecord.active = BestScorePre < StateControl.TotalScore;
 		if (ScoreNewRecord.active) {
 			ScoreNewRecord.renderer.material.color = Color.white;
 			iTween.FadeTo(ScoreNewRecord,iTween.Hash("alpha",0f,"time",2f,"delay",3f));
