@@ -304,9 +304,9 @@ public class WinLoseControl : MonoBehaviour {
 		// of 960 the factor is 1 - 0.5 = 0.5, and a title at y 0.9 moves by -0.2 to 0.7. The shift
 		// starts from the title's resting place on every win.
 		AchTitle.transform.position = AchTitleRest;
-		float OPP = (0.5f-AchTitle.transform.position.y) * (1-(PlayerData.DefaultScreenSize.y/PlayerData.ScreenHeight));
-		float OPP2 = (0.5f-AchTitle.transform.position.x) * (1-(PlayerData.DefaultScreenSize.y/PlayerData.ScreenHeight));
-		AchTitle.transform.position = new Vector3(AchTitle.transform.position.x + OPP2,AchTitle.transform.position.y + OPP, AchTitle.transform.position.z);
+		float shiftY = (0.5f-AchTitle.transform.position.y) * (1-(PlayerData.DefaultScreenSize.y/PlayerData.ScreenHeight));
+		float shiftX = (0.5f-AchTitle.transform.position.x) * (1-(PlayerData.DefaultScreenSize.y/PlayerData.ScreenHeight));
+		AchTitle.transform.position = new Vector3(AchTitle.transform.position.x + shiftX,AchTitle.transform.position.y + shiftY, AchTitle.transform.position.z);
 		// The child offset is scaled by default/actual height here and multiplied back by the
 		// inverse at the end of setWinLocal. If the coroutine is stopped in between, the offset
 		// stays scaled until the next win scales it from its resting offset again.
