@@ -17,7 +17,7 @@ public class PopUpMenu_Tex : MonoBehaviour {
 
     public Font FontSmall;
 
-    private GameObject Temp;
+    private GameObject PopUpRoot;
 
     private GUITexture[] buttons = new GUITexture[2];
 
@@ -40,7 +40,7 @@ public class PopUpMenu_Tex : MonoBehaviour {
             {
                 PlayerData.resetData();
                 MenuControl.PopUpMenuisShow = false;
-                Destroy(Temp);
+                Destroy(PopUpRoot);
                 // Disabling stops Update from polling touches until the component is enabled
                 // again.
                 this.enabled = false;
@@ -49,7 +49,7 @@ public class PopUpMenu_Tex : MonoBehaviour {
             if (buttons[1].HitTest(InputController.position))
             {
                 MenuControl.PopUpMenuisShow = false;
-                Destroy(Temp);
+                Destroy(PopUpRoot);
                 this.enabled = false;
             }
         }
@@ -58,15 +58,15 @@ public class PopUpMenu_Tex : MonoBehaviour {
     public void SetMenu()
     {
         // Removes any earlier popup first, so repeated calls never stack two sets of textures.
-        if (Temp != null) Destroy(Temp);
-        this.Temp = new GameObject("PopUp");
+        if (PopUpRoot != null) Destroy(PopUpRoot);
+        this.PopUpRoot = new GameObject("PopUp");
         MenuControl.PopUpMenuisShow = true;
 
-        MenuControl.SetGUITexture("BlackBack", BlackBackImg, BlackBackRect, 9, Temp).color = new Color(0f, 0f, 0f, 0.3f);
+        MenuControl.SetGUITexture("BlackBack", BlackBackImg, BlackBackRect, 9, PopUpRoot).color = new Color(0f, 0f, 0f, 0.3f);
 
-        MenuControl.SetGUITexture("PopUpBack", PopUpBackImg, PopUpBackRect, 10, Temp);
+        MenuControl.SetGUITexture("PopUpBack", PopUpBackImg, PopUpBackRect, 10, PopUpRoot);
 
-        buttons[0] = MenuControl.SetGUITexture("PopUpButton0", PopUpButtonImg[0], PopUpButtonRect[0], 11, Temp);
-        buttons[1] = MenuControl.SetGUITexture("PopUpButton1", PopUpButtonImg[1], PopUpButtonRect[1], 11, Temp);
+        buttons[0] = MenuControl.SetGUITexture("PopUpButton0", PopUpButtonImg[0], PopUpButtonRect[0], 11, PopUpRoot);
+        buttons[1] = MenuControl.SetGUITexture("PopUpButton1", PopUpButtonImg[1], PopUpButtonRect[1], 11, PopUpRoot);
     }
 }
